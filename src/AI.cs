@@ -259,6 +259,8 @@ public class AI : MonoBehaviour {
         // controller only while TEAM_PLAYER is TEAM_DOWN.
         teams[TEAM_DOWN][4].task = HumanTask.plyable;
         controller.playableHuman = teams[TEAM_DOWN][4];
+        circleStick.transform.parent = controller.playableHuman.circlePos;
+        circleStick.transform.localPosition = Vector2.zero;
 
         teams[TEAM_UP][4].task = HumanTask.gotoWasher;
         enemyAttacker = teams[TEAM_UP][4];
@@ -414,7 +416,7 @@ public class AI : MonoBehaviour {
         }
 
         // Both teams use the set of the team that lost the puck, e.g. team 1 takes it so both use
-        // pointSets[2] (points 4-7).
+        // pointSets[2] (points 0-3).
         int newTeam = team == 1 ? 2 : 1;
         pointsNeeded[1] = pointSets[newTeam];
         pointsNeeded[2] = pointSets[newTeam];

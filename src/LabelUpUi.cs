@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// The club name label over the flags.
+/// </summary>
+public class LabelUpUi : MonoBehaviour
+{
+}

@@ -223,7 +223,7 @@ namespace UnityEngine
             var built = waking;
             waking = null;
             built.ForEach(Awake);
-            SceneManager.sceneLoaded?.Invoke(new Scene { name = scene }, LoadSceneMode.Single);
+            SceneManager.sceneLoaded?.Invoke(new Scene(), LoadSceneMode.Single);
         }
 
         static void Kill(GameObject o)
@@ -237,10 +237,7 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-    public struct Scene
-    {
-        public string name;
-    }
+    public struct Scene { }
 
     public enum LoadSceneMode { Single }
 

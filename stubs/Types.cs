@@ -122,12 +122,13 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
-    /// <summary>There is no Android side here: a static call is only printed.</summary>
-    public class AndroidJavaObject
+    /// <summary>There is no Android side here: a static call is only printed, and Dispose has no reference to release.</summary>
+    public class AndroidJavaObject : System.IDisposable
     {
         string className;
         public AndroidJavaObject(string className) { this.className = className; }
         public void CallStatic(string methodName, params object[] args) => Debug.Log("AndroidJavaObject: " + className + "." + methodName + "()");
+        public void Dispose() { }
     }
 
     public class UnassignedReferenceException : System.Exception

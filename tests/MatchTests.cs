@@ -89,6 +89,8 @@ public class MatchTests
     public void GoalsScoreForEachSideAndANewFaceOffFollows()
     {
         FaceOff();
+        Run("press S");
+        Assert.True(Scenes.Until(() => keeper != null && keeper != ai.hTeamDown[4], 1));
         var output = Scenes.Output();
         WasherControl.UnStick();
         washer.position = ai.goals[1].position;
@@ -102,6 +104,7 @@ public class MatchTests
         Assert.True(ai.InGame);
         Assert.Equal("", Scenes.Text("TextTablo"));
         Assert.Same(ai.hTeamDown[4], keeper);
+        Assert.Same(ai.hTeamDown[4].circlePos, ai.circleStick.transform.parent);
         Assert.NotNull(GameObject.Find("Judge(Clone)"));
         WasherControl.UnStick();
         washer.position = ai.goals[0].position;

@@ -41,8 +41,8 @@ namespace CustomCode
             // absent, is logged and swallowed, so game flow never stops on a plugin error.
             try
             {
-                AndroidJavaObject o = new AndroidJavaObject("com.am.events.Event");
-                o.CallStatic("newSceneEvent");
+                using (AndroidJavaObject o = new AndroidJavaObject("com.am.events.Event"))
+                    o.CallStatic("newSceneEvent");
 
             }
             catch (Exception e)
@@ -56,8 +56,8 @@ namespace CustomCode
             Debug.Log("HandlePauseEvent");
             try
             {
-                AndroidJavaObject o = new AndroidJavaObject("com.am.events.Event");
-                o.CallStatic("pauseSceneEvent");
+                using (AndroidJavaObject o = new AndroidJavaObject("com.am.events.Event"))
+                    o.CallStatic("pauseSceneEvent");
 
             }
             catch (Exception e)
@@ -71,8 +71,8 @@ namespace CustomCode
             Debug.Log("HandleResumeEvent");
             try
             {
-                AndroidJavaObject o = new AndroidJavaObject("com.am.events.Event");
-                o.CallStatic("resumeSceneEvent");
+                using (AndroidJavaObject o = new AndroidJavaObject("com.am.events.Event"))
+                    o.CallStatic("resumeSceneEvent");
 
             }
             catch (Exception e)
@@ -86,8 +86,8 @@ namespace CustomCode
             Debug.Log("HandleApplicationInactiveEvent");
             try
             {
-                AndroidJavaObject o = new AndroidJavaObject("com.am.events.Event");
-                o.CallStatic("applicationInactiveEvent");
+                using (AndroidJavaObject o = new AndroidJavaObject("com.am.events.Event"))
+                    o.CallStatic("applicationInactiveEvent");
 
             }
             catch (Exception e)

@@ -157,8 +157,7 @@ public class AI : MonoBehaviour {
 
         controller.playableHuman.washer_stick = true;
         WasherControl.inst.keeper = controller.playableHuman;
-        // Uses 0.1 directly, which equals tPlayerBonus.
-        controller.playableHuman.Stun(tRoundWait - 0.1f);
+        controller.playableHuman.Stun(tRoundWait - tPlayerBonus);
         // A true mod resets the clock to 20 minutes (1200 seconds) at every StartGame.
         if (MApplication.instance.mod==true) {
             game.timer = 20*60;

@@ -74,8 +74,8 @@ public class AI : MonoBehaviour {
 
         pointsNeeded = new Dictionary<int, int[]>()
         {
-            {1, new int[4]},
-            {2, new int[4]},
+            {TEAM_DOWN, new int[4]},
+            {TEAM_UP, new int[4]},
         };
 
         // Each team is mapped to the goal it attacks: IveTakenWasher sends a computer puck carrier
@@ -108,14 +108,14 @@ public class AI : MonoBehaviour {
         // Eight slots per team so any hotPoint index 0-7 from either pointSets entry can be held.
         pointHolded = new Dictionary<int, Humanoid[]>()
         {
-            { 1 , new Humanoid[8]},
-            { 2 , new Humanoid[8]}
+            { TEAM_DOWN , new Humanoid[8]},
+            { TEAM_UP , new Humanoid[8]}
         };
 
         // The same array instance is shared, not copied; pointsNeeded only ever points at a
         // pointSets array.
-        pointsNeeded[1] = pointSets[1];
-        pointsNeeded[2] = pointSets[2];
+        pointsNeeded[TEAM_DOWN] = pointSets[TEAM_DOWN];
+        pointsNeeded[TEAM_UP] = pointSets[TEAM_UP];
     }
 
     void Update()
@@ -237,7 +237,7 @@ public class AI : MonoBehaviour {
                                                     pointStart[t][i].position.y + UnityEngine.Random.RandomRange(-g, g));
                 // Facing the puck at the centre start point.
                 h.transCache.up = WasherControl.washer.position - h.transCache.position;
-                h.SetColor(t == 1 ? Color.white : Color.yellow);
+                h.SetColor(t == TEAM_DOWN ? Color.white : Color.yellow);
             }
             for(int i=0;i<8;i++)
             {
@@ -251,8 +251,8 @@ public class AI : MonoBehaviour {
     }
     void PrepareAndStunHumans(float stunTime)
     {
-        pointsNeeded[1] = pointSets[1];
-        pointsNeeded[2] = pointSets[2];
+        pointsNeeded[TEAM_DOWN] = pointSets[TEAM_DOWN];
+        pointsNeeded[TEAM_UP] = pointSets[TEAM_UP];
 
         // Always resets control to TEAM_DOWN index 4, which makes that player TEAM_PLAYER's
         // controller only while TEAM_PLAYER is TEAM_DOWN.
@@ -416,9 +416,9 @@ public class AI : MonoBehaviour {
 
         // Both teams use the set of the team that lost the puck, e.g. team 1 takes it so both use
         // pointSets[2] (points 0-3).
-        int newTeam = team == 1 ? 2 : 1;
-        pointsNeeded[1] = pointSets[newTeam];
-        pointsNeeded[2] = pointSets[newTeam];
+        int newTeam = team == TEAM_DOWN ? TEAM_UP : TEAM_DOWN;
+        pointsNeeded[TEAM_DOWN] = pointSets[newTeam];
+        pointsNeeded[TEAM_UP] = pointSets[newTeam];
         Swap();
     }
 
@@ -430,7 +430,7 @@ public class AI : MonoBehaviour {
     {
         isVratarHoldingWasher = true;
 
-        int enemyTeam = team == 1 ? 2 : 1;
+        int enemyTeam = team == TEAM_DOWN ? TEAM_UP : TEAM_DOWN;
         pointsNeeded[team] = pointSets[team];
         pointsNeeded[enemyTeam] = pointSets[enemyTeam];
         

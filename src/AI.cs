@@ -223,7 +223,7 @@ public class AI : MonoBehaviour {
         WasherControl.UnStick();
         WasherControl.washer.position = WasherControl.inst.startPoint.position;
         WasherControl.washer.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
-        float g = 0.2f;
+        float jitter = 0.2f;
         for (int t=1;t<=2;t++)
         {
             for(int i=0;i<5;i++)
@@ -233,8 +233,8 @@ public class AI : MonoBehaviour {
 				h.myPointIndex = -1;
                 h.task = HumanTask.waiting;
                 // Up to ±0.2 jitter per axis so restarts do not look identical.
-                h.transCache.position = new Vector2(pointStart[t][i].position.x + UnityEngine.Random.RandomRange(-g, g),
-                                                    pointStart[t][i].position.y + UnityEngine.Random.RandomRange(-g, g));
+                h.transCache.position = new Vector2(pointStart[t][i].position.x + UnityEngine.Random.RandomRange(-jitter, jitter),
+                                                    pointStart[t][i].position.y + UnityEngine.Random.RandomRange(-jitter, jitter));
                 // Facing the puck at the centre start point.
                 h.transCache.up = WasherControl.washer.position - h.transCache.position;
                 h.SetColor(t == TEAM_DOWN ? Color.white : Color.yellow);
@@ -268,11 +268,11 @@ public class AI : MonoBehaviour {
         // two.
         Swap();
 
-        for (int g=1;g<=2;g++)
+        for (int team=1;team<=2;team++)
         {
             for(int i=0;i<5;i++)
             {
-                var h = teams[g][i];
+                var h = teams[team][i];
                 h.Stun(stunTime);
             }
         }

@@ -44,7 +44,7 @@ public class Controller : MonoBehaviour
             FaceMovementDirection(relativeVector);
             // Velocity follows facing at a fixed 8, so speed does not depend on how far the
             // joystick is pushed.
-            playableHuman.GetComponent<Rigidbody2D>().velocity = (Vector2)playableHuman.transCache.up.normalized * 8;
+            playableHuman.GetComponent<Rigidbody2D>().velocity = playableHuman.transCache.up.normalized * 8;
         }
     }
 
